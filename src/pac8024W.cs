@@ -42,10 +42,9 @@ namespace pac8024WNet
             // are visible here afterwards.
             byte[] libDate = new byte[32];
             LANNOTRA.pac_i8024W_GetLibDate(libDate);
-            // The whole 32-byte buffer is converted, not just the text up to the first zero byte.
-            // The returned string is therefore always 32 characters long, and any unused trailing
-            // bytes appear as '\0' characters.
-            return AscArr2Str(libDate);
+            // The whole 32-byte buffer is converted, and only the text before the first zero byte
+            // is returned, so unused trailing bytes do not appear as '\0' characters.
+            return AscArr2Str(libDate).Split('\0')[0];
         }
 
         ///////////////////////////////////////////////////////////////////////////////
