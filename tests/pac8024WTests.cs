@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Text;
-using pac8024WNet;
 using Xunit;
 
 namespace pac8024WNet.Tests
