@@ -25,7 +25,7 @@ namespace pac8024WNet
         {
             // The result packs the version into bit fields. For example, 0x1203 gives main version
             // 1 (bits 15~12) and sub version 3 (bits 7~0); bits 11~8 are ignored.
-            return LANNOTRA.pac_i8024W_GetLibVersion();
+            return NativeMethods.pac_i8024W_GetLibVersion();
         }
 
         ///////////////////////////////////////////////////////////////////////////////
@@ -41,7 +41,7 @@ namespace pac8024WNet
             // byte[] is a blittable array, so it is pinned during the call and the native writes
             // are visible here afterwards.
             byte[] libDate = new byte[32];
-            LANNOTRA.pac_i8024W_GetLibDate(libDate);
+            NativeMethods.pac_i8024W_GetLibDate(libDate);
             // The whole 32-byte buffer is converted, and only the text before the first zero byte
             // is returned, so unused trailing bytes do not appear as '\0' characters.
             return AscArr2Str(libDate).Split('\0')[0];
@@ -71,7 +71,7 @@ namespace pac8024WNet
             // The status code is passed through without interpretation, and no exception is raised
             // on failure. Callers must check for 0 before using the slot with the output or
             // readback methods.
-            return LANNOTRA.pac_i8024W_Initial(slot);
+            return NativeMethods.pac_i8024W_Initial(slot);
         }
 
         ///////////////////////////////////////////////////////////////////////////////
@@ -94,7 +94,7 @@ namespace pac8024WNet
             // The version uses the same bit layout as LibVersion, so 0x2105 means main version 2
             // and sub version 5. A negative value signals a communication error and must be
             // checked before the bits are decoded.
-            return LANNOTRA.pac_i8024W_GetFirmwareVersion(slot);
+            return NativeMethods.pac_i8024W_GetFirmwareVersion(slot);
         }
 
         ///////////////////////////////////////////////////////////////////////////////
@@ -112,7 +112,7 @@ namespace pac8024WNet
         {
             // No range check is done on slot, ch or hData in this wrapper. hData is signed, so
             // 0x8000 is the most negative value (-32768) and 0x7FFF the most positive.
-            LANNOTRA.pac_i8024W_VoltageOut_Hex(slot, ch, hData);
+            NativeMethods.pac_i8024W_VoltageOut_Hex(slot, ch, hData);
         }
         
         ///////////////////////////////////////////////////////////////////////////////
@@ -130,7 +130,7 @@ namespace pac8024WNet
         {
             // The volts value goes straight to the DLL without clamping. The valid span depends on
             // the card mode, as noted above, and the void return gives no error indication.
-            LANNOTRA.pac_i8024W_VoltageOut(slot, ch, fData);
+            NativeMethods.pac_i8024W_VoltageOut(slot, ch, fData);
         }
         
         ///////////////////////////////////////////////////////////////////////////////
@@ -148,7 +148,7 @@ namespace pac8024WNet
         {
             // The amperes value is forwarded unchanged with no clamping, and no status is returned
             // to show whether the write took effect.
-            LANNOTRA.pac_i8024W_CurrentOut(slot, ch, fData);
+            NativeMethods.pac_i8024W_CurrentOut(slot, ch, fData);
         }
         
         ///////////////////////////////////////////////////////////////////////////////
@@ -166,7 +166,7 @@ namespace pac8024WNet
         {
             // The hex value is forwarded without any check against the documented limit. As an
             // Int16, any literal of 0x8000 or above is a negative number.
-            LANNOTRA.pac_i8024W_CurrentOut_Hex(slot, ch, hData);
+            NativeMethods.pac_i8024W_CurrentOut_Hex(slot, ch, hData);
         }
         
         ///////////////////////////////////////////////////////////////////////////////
@@ -185,7 +185,7 @@ namespace pac8024WNet
             // The native entry point takes Int32 arguments, so slot and ch are sign-extended from
             // Int16. A negative slot reaches the DLL as a negative int rather than being rejected
             // here.
-            return LANNOTRA.pac_i8024W_VoltageOut_Readback(slot, ch);
+            return NativeMethods.pac_i8024W_VoltageOut_Readback(slot, ch);
         }
         
         ///////////////////////////////////////////////////////////////////////////////
@@ -204,7 +204,7 @@ namespace pac8024WNet
             // Like the voltage readback, the arguments are widened to Int32. A float is returned
             // with no separate error indication, so a failed read cannot be distinguished from a
             // real value at this level.
-            return LANNOTRA.pac_i8024W_CurrentOut_Readback(slot, ch);
+            return NativeMethods.pac_i8024W_CurrentOut_Readback(slot, ch);
         }
         
         ///////////////////////////////////////////////////////////////////////////////
@@ -225,7 +225,7 @@ namespace pac8024WNet
             // matches the signed 0x8000 ~ 0x7FFF range in the doc comment. Any error code the
             // native side puts in the upper bits is dropped here and cannot be told apart from
             // data.
-            return (Int16)LANNOTRA.pac_i8024W_VoltageOut_Hex_Readback(slot, ch);
+            return (Int16)NativeMethods.pac_i8024W_VoltageOut_Hex_Readback(slot, ch);
         }
 
         ///////////////////////////////////////////////////////////////////////////////
@@ -244,7 +244,7 @@ namespace pac8024WNet
             // The same narrowing as the voltage hex readback applies here: only the low 16 bits of
             // the native Int32 result survive the cast, and values of 0x8000 and above come back
             // negative.
-            return (Int16)LANNOTRA.pac_i8024W_CurrentOut_Hex_Readback(slot, ch);
+            return (Int16)NativeMethods.pac_i8024W_CurrentOut_Hex_Readback(slot, ch);
         }
 
         ///////////////////////////////////////////////////////////////////////////////
@@ -301,7 +301,7 @@ namespace pac8024WNet
         {
             // slot and ch are widened from Int16 to the native int parameters. vMax and vMin are
             // passed by reference, and the native side writes the results into them.
-            LANNOTRA.pac_i8024W_ReadVoltageGain(slot, ch, ref vMax, ref vMin);
+            NativeMethods.pac_i8024W_ReadVoltageGain(slot, ch, ref vMax, ref vMin);
         }
 
         ///////////////////////////////////////////////////////////////////////////////
@@ -320,7 +320,7 @@ namespace pac8024WNet
         {
             // The marshalling matches the voltage gain read: Int16 arguments are widened to int,
             // and iMax and iMin are ref outputs written by the DLL.
-            LANNOTRA.pac_i8024W_ReadCurrentGain(slot, ch, ref iMax, ref iMin);
+            NativeMethods.pac_i8024W_ReadCurrentGain(slot, ch, ref iMax, ref iMin);
         }
 
         ///////////////////////////////////////////////////////////////////////////////
@@ -345,13 +345,13 @@ namespace pac8024WNet
             // the binding, but changing EntryPoint does. The type argument selects voltage (1) or
             // current (2). gain and offset are passed by reference, and the native side fills them
             // in.
-            LANNOTRA.pac_i8024_ReadGainOffsetInfo(slot, ch, type, ref gain, ref offset);
+            NativeMethods.pac_i8024_ReadGainOffsetInfo(slot, ch, type, ref gain, ref offset);
         }
 
         /// <summary>
         /// Inner class that accesses the pac_i8024W.dll functions.
         /// </summary>
-        private class LANNOTRA
+        private class NativeMethods
         {
             /// <summary>
             /// The I8024W library version.
