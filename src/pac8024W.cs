@@ -279,10 +279,9 @@ namespace pac8024WNet
             // Unlike AscArr2Str, this reads the buffer as UTF-16 little-endian, two bytes per
             // character. For example, bytes 0x41 0x00 give "A". A buffer of single-byte ASCII text
             // would decode into the wrong characters.
-            System.Text.UnicodeEncoding ec =new System.Text.UnicodeEncoding();
             // A null buffer throws when buffer.Length is evaluated. An odd length leaves a final
             // byte that does not form a full character.
-            return ec.GetString(buffer, 0, buffer.Length);
+            return new System.Text.UnicodeEncoding().GetString(buffer, 0, buffer.Length);
         }
 
         ///////////////////////////////////////////////////////////////////////////////
